@@ -1,6 +1,5 @@
 namespace LorveDex.GeoPres
 {
-	using LorveDex.GeoTypes;
 
 	/// <summary>
 	/// Defines the types of IHO presentation.
