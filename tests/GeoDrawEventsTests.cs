@@ -75,6 +75,7 @@ namespace LorveDex.GeoPres.Tests
 			GeoDrawEngine engine = new GeoDrawEngine();
 			IGeoDrawEvents_Event events = GeoDrawEngine.EventsOf(engine);
 			events.BeforeZPriorityLayer += Before("B");
+			events.AfterZPriorityLayer += After("A");
 
 			((IDisposable)events).Dispose();
 			engine.Draw(42, 5);
