@@ -106,10 +106,10 @@ namespace LorveDex.GeoPres
 
 		private void Init()
 		{
-			Guid tmp = new Guid("3FC20127-B784-11D1-8E21-00A024133A16");
+			Guid iid = new Guid("3FC20127-B784-11D1-8E21-00A024133A16");
 			// Looks up the connection point for the drawing event interface identified by this
 			// GUID on the engine object.
-			this.m_ConnectionPointContainer.FindConnectionPoint(ref tmp, out this.m_ConnectionPoint);
+			this.m_ConnectionPointContainer.FindConnectionPoint(ref iid, out this.m_ConnectionPoint);
 		}
 
 		private void CreateSinkAndAdvise()
